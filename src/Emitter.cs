@@ -15,6 +15,7 @@ namespace Heavy_Payload
         {
             ENEMY_SMOKE,
             ENEMY_FIRE,
+            ENEMY_WRECKED_SMOKE,
             B17_SMOKE,
             B17_FIRE
         }
@@ -63,6 +64,7 @@ namespace Heavy_Payload
             switch (aParticleType)
             {
                 case ParticleType.ENEMY_SMOKE:
+                case ParticleType.ENEMY_WRECKED_SMOKE:
                     lParticle.LifeSpan = 60;
                     break;
                 case ParticleType.ENEMY_FIRE:

@@ -584,8 +584,8 @@ namespace Heavy_Payload
                                 case 2:
                                     {
                                         string lValueString = fOptionMenu.GetSelectedValue(0);
-                                        // Any value other than exactly "ARCADE" selects Advanced.
-                                        Settings.TargetModes lTargetMode = (lValueString == "ARCADE" ? Settings.TargetModes.Arcade : Settings.TargetModes.Advanced);
+                                        // Any value other than exactly "SIMPLE" selects Advanced.
+                                        Settings.TargetModes lTargetMode = (lValueString == "SIMPLE" ? Settings.TargetModes.Arcade : Settings.TargetModes.Advanced);
                                         lValueString = fOptionMenu.GetSelectedValue(1);
                                         // The volume is shown as a whole percentage, so "80"
                                         // becomes 0.8.

@@ -23,8 +23,8 @@ namespace Heavy_Payload
         public static Level Load(string aMode, int aMission)
         {
             // Mode and mission form the file name under the title's install folder, such as
-            // Content\Levels\Advanced-3.xml.
-            string lFilePath = Path.Combine(StorageContainer.TitleLocation, "Content\\Levels\\" + aMode + "-" + aMission + ".xml");
+            // Content/Levels/Advanced-3.xml.
+            string lFilePath = Path.Combine(StorageContainer.TitleLocation, "Content", "Levels", aMode + "-" + aMission + ".xml");
             
             Level lLevel;
 
@@ -226,7 +226,7 @@ namespace Heavy_Payload
         public void Save()
         {
             // Same path rule as Load, so the saved file is the one Load looks for.
-            string lFilePath = Path.Combine(StorageContainer.TitleLocation, "Content\\Levels\\" + fMode + "-" + fMission + ".xml");
+            string lFilePath = Path.Combine(StorageContainer.TitleLocation, "Content", "Levels", fMode + "-" + fMission + ".xml");
             FileStream lFileStream = File.Open(lFilePath, FileMode.OpenOrCreate);
             
             

@@ -227,7 +227,7 @@ namespace Heavy_Payload
 				}
 				// Advanced fires from mouse or trigger at the crosshairs; Classic fires while the
 				// right stick is deflected.
-				if ((Engine.Settings.TargetMode == Settings.TargetModes.Advanced && (Engine.InputManager[InputManager.Inputs.Mouse_Left].Down || Engine.InputManager[InputManager.Inputs.Pad_RightTrigger].Down)) || (Engine.Settings.TargetMode == Settings.TargetModes.Classic && (Engine.InputManager[InputManager.Inputs.Pad_RightThumbstick_X].Down || Engine.InputManager[InputManager.Inputs.Pad_RightThumbstick_Y].Down)))
+				if ((Engine.Settings.TargetMode == Settings.TargetModes.Advanced && (Engine.InputManager[InputManager.Inputs.Mouse_Left].Down || Engine.InputManager[InputManager.Inputs.Pad_RightTrigger].Down)) || (Engine.Settings.TargetMode == Settings.TargetModes.Arcade && (Engine.InputManager[InputManager.Inputs.Pad_RightThumbstick_X].Down || Engine.InputManager[InputManager.Inputs.Pad_RightThumbstick_Y].Down)))
 				{
 					int i;
 					if (fCoolDown == 0)
@@ -281,7 +281,7 @@ namespace Heavy_Payload
 				Plane.Position = new Vector2(Plane.Position.X, Plane.Position.Y - 1f);
 				Plane.Velocity = planeVelocity;
 				Plane.Update(aGameTime, cameraCollision);
-				if (Engine.Settings.TargetMode == Settings.TargetModes.Classic)
+				if (Engine.Settings.TargetMode == Settings.TargetModes.Arcade)
 				{
 					float rotation = (float)Math.Atan2(Engine.InputManager[InputManager.Inputs.Pad_RightThumbstick_X].Value, 0f - Engine.InputManager[InputManager.Inputs.Pad_RightThumbstick_Y].Value);
 					// Classic mode puts the crosshairs 1080 units from the camera centre in the
