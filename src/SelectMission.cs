@@ -28,17 +28,9 @@ namespace Heavy_Payload
             }
             fOptions[lOptions].Selection = aMode == Game.Modes.Arcade ? Engine.Settings.ArcadeMission : Engine.Settings.AdvancedMission;
 
-            // accept and back map to enum values, as in SelectDifficulty
-            fAccept = (int)Selections.Next;
-            fBack = (int)Selections.Back;
+            // accept and back are SelectDifficulty's, which Game reads the same way
+            fAccept = (int)SelectDifficulty.Selections.Next;
+            fBack = (int)SelectDifficulty.Selections.Back;
         }
-
-        public enum Selections
-        {
-            None = -1,
-            Campaign,
-            Next,
-            Back,
-        };
     }
 }

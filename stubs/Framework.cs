@@ -70,11 +70,6 @@ namespace Microsoft.Xna.Framework
         public static Vector2 operator *(Vector2 aVector, float aScale) { return new Vector2(aVector.X * aScale, aVector.Y * aScale); }
         public static Vector2 operator *(float aScale, Vector2 aVector) { return aVector * aScale; }
         public static Vector2 operator /(Vector2 aVector, float aDivider) { return new Vector2(aVector.X / aDivider, aVector.Y / aDivider); }
-
-        public override string ToString()
-        {
-            return "{X:" + X + " Y:" + Y + "}";
-        }
     }
 
     public struct Rectangle

@@ -7,7 +7,6 @@ namespace Microsoft.Xna.Framework.Graphics
 {
     public enum SurfaceFormat
     {
-        Color,
         Bgr32
     }
 
@@ -19,13 +18,11 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public enum SpriteBlendMode
     {
-        None,
         AlphaBlend
     }
 
     public enum SpriteSortMode
     {
-        Deferred,
         BackToFront
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
@@ -158,20 +159,22 @@ namespace Heavy_Payload.Tests
         }
 
         [Fact]
-        public void SettingsPersistAndAnOlderFileIsPadded()
+        public void AnOlderSettingsFileIsPaddedTo18Missions()
         {
             Harness.NewHome();
             Harness.WriteSettings(s =>
             {
-                s.ArcadeLevels = new Settings.Levels[9];
-                s.ArcadeLevels[8] = Settings.Levels.Complete;
+                s.ArcadeLevels = Enumerable.Repeat(Settings.Levels.Complete, 9).ToArray();
+                s.ArcadeHighScores = new int[9];
                 s.AdvancedLevels = new Settings.Levels[9];
                 s.Volume = 0.35f;
             });
 
-            string lScreen = Harness.Run(Harness.Boot + Down + Down + Enter, null, true);
+            string lScreen = Harness.Run(Harness.Boot + Enter + string.Concat(Enumerable.Repeat(Right, 9)), null, true);
 
-            Assert.Equal("Options | TARGETING | VOLUME | SIMPLE (Gold) | 35", Last(lScreen));
+            Assert.Contains("Select Mission | Mission 9 0 (Gold)", lScreen);
+            Assert.Equal("Select Mission | Mission 10  (Red)", Last(lScreen));
+            Assert.Equal(0.35f, SoundEffect.MasterVolume);
             Assert.Equal(18, Engine.Settings.ArcadeLevels.Length);
             Assert.Equal(Settings.Levels.Unlocked, Engine.Settings.ArcadeLevels[8]);
             Assert.Equal(Settings.Levels.Locked, Engine.Settings.ArcadeLevels[17]);
