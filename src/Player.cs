@@ -225,7 +225,7 @@ namespace Heavy_Payload
 				{
 					fCoolDown--;
 				}
-				// Advanced fires from mouse or trigger at the crosshairs; Classic fires while the
+				// Advanced fires from mouse or trigger at the crosshairs; Arcade fires while the
 				// right stick is deflected.
 				if ((Engine.Settings.TargetMode == Settings.TargetModes.Advanced && (Engine.InputManager[InputManager.Inputs.Mouse_Left].Down || Engine.InputManager[InputManager.Inputs.Pad_RightTrigger].Down)) || (Engine.Settings.TargetMode == Settings.TargetModes.Arcade && (Engine.InputManager[InputManager.Inputs.Pad_RightThumbstick_X].Down || Engine.InputManager[InputManager.Inputs.Pad_RightThumbstick_Y].Down)))
 				{
@@ -284,7 +284,7 @@ namespace Heavy_Payload
 				if (Engine.Settings.TargetMode == Settings.TargetModes.Arcade)
 				{
 					float rotation = (float)Math.Atan2(Engine.InputManager[InputManager.Inputs.Pad_RightThumbstick_X].Value, 0f - Engine.InputManager[InputManager.Inputs.Pad_RightThumbstick_Y].Value);
-					// Classic mode puts the crosshairs 1080 units from the camera centre in the
+					// Arcade mode puts the crosshairs 1080 units from the camera centre in the
 					// stick's direction.
 					newPosition = new Vector2(1080f * (float)Math.Sin(rotation), 1080f * (float)Math.Cos(rotation));
 				}

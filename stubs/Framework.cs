@@ -281,7 +281,7 @@ namespace Microsoft.Xna.Framework
             Stopwatch lClock = Stopwatch.StartNew();
             while (!fExiting && Terminal.NextKey())
             {
-                SpriteBatch.Frame++;
+                SpriteBatch.fFrame++;
                 lTotal += fTargetElapsedTime;
                 GameTime lGameTime = new GameTime(lTotal, fTargetElapsedTime);
                 Update(lGameTime);

@@ -121,7 +121,7 @@ namespace Microsoft.Xna.Framework.Graphics
     /// </summary>
     public class SpriteBatch
     {
-        internal static int Frame;
+        internal static int fFrame;
         private static string fLastScreen = "";
 
         private List<Texture2D> fTextures = new List<Texture2D>();
@@ -133,7 +133,7 @@ namespace Microsoft.Xna.Framework.Graphics
 
         internal static void Reset()
         {
-            Frame = 0;
+            fFrame = 0;
             fLastScreen = "";
         }
 
@@ -159,7 +159,7 @@ namespace Microsoft.Xna.Framework.Graphics
             string lScreen = string.Join(" | ", fTexts);
             if (lScreen != fLastScreen)
             {
-                Console.Out.WriteLine(("frame " + Frame + ": " + lScreen).TrimEnd());
+                Console.Out.WriteLine(("frame " + fFrame + ": " + lScreen).TrimEnd());
                 fLastScreen = lScreen;
             }
         }
