@@ -35,12 +35,12 @@ namespace Heavy_Payload
 
         public override Vector2 ScaledExtents()
         {
-            return Scale * fFont.MeasureString(Text);
+            return Scale * Extents();
         }
 
         public override Vector2 CollisionExtents()
         {
-            return CollisionScale * Scale * fFont.MeasureString(Text);
+            return CollisionScale * ScaledExtents();
         }
 
         public string Text { get { return fText; } set { fText = value; } }
