@@ -49,7 +49,7 @@ namespace Heavy_Payload.Tests
 
         public static void NewHome()
         {
-            Home = Path.Combine(Path.GetTempPath(), "heavy-payload-" + Guid.NewGuid().ToString("N"));
+            Home = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Home);
             Environment.SetEnvironmentVariable("HOME", Home);
         }
