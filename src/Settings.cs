@@ -91,8 +91,19 @@ namespace Heavy_Payload
             {
                 FileStream lFS = File.Open(lPath, FileMode.Open, FileAccess.Read);
                 XmlSerializer lXS = new XmlSerializer(typeof(Settings));
-                lSettings = (Settings)lXS.Deserialize(lFS);
-                lFS.Close();
+                try
+                {
+                    lSettings = (Settings)lXS.Deserialize(lFS);
+                }
+                catch
+                {
+                    lSC.Dispose();
+                    throw;
+                }
+                finally
+                {
+                    lFS.Close();
+                }
                 // Files with fewer missions are copied into the 18-entry defaults, leaving the
                 // added missions Locked; longer arrays are kept as they are. The last stored
                 // mission drops from Complete to Unlocked. For example, a 9-entry file with index
@@ -191,12 +202,12 @@ namespace Heavy_Payload
 
             if (lPath != null)
             {
-                FileStream lFS = File.Open(lPath, FileMode.Create);
-                XmlSerializer lXS = new XmlSerializer(this.GetType());
-                lXS.Serialize(lFS, this);
-                lFS.Close();
-
-                lSC.Dispose();
+                using (lSC)
+                using (FileStream lFS = File.Open(lPath, FileMode.Create))
+                {
+                    XmlSerializer lXS = new XmlSerializer(this.GetType());
+                    lXS.Serialize(lFS, this);
+                }
             }
         }
 
