@@ -356,10 +356,10 @@ namespace Heavy_Payload
 				// at any distance beyond 0.5.
 				if ((this is Target || cameraOffsetLength <= 0.6f * cameraCircleMaxLength) && cameraOffsetLength >= 0.5f * cameraCircleMaxLength)
 				{
-					Arrow.Rotation = (float)Math.Atan2(cameraOffset.X, 0f - cameraOffset.Y);
+					Arrow.Rotation = (float)Math.Atan2(cameraOffset.X, -cameraOffset.Y);
 					// Sits on a circle of 0.45 of screen height around the camera, pointing toward
 					// the enemy.
-					Arrow.Position = Engine.Camera.Position - new Vector2(-0.45f * (float)Engine.Resolution.Y * (float)Math.Sin(Arrow.Rotation), 0.45f * (float)Engine.Resolution.Y * (float)Math.Cos(Arrow.Rotation));
+					Arrow.Position = Engine.Camera.Position - new Vector2(-0.45f * Engine.Resolution.Y * (float)Math.Sin(Arrow.Rotation), 0.45f * Engine.Resolution.Y * (float)Math.Cos(Arrow.Rotation));
 					Arrow.Visible = true;
 				}
 			}
@@ -409,15 +409,15 @@ namespace Heavy_Payload
 			case Objective.Patterns.CircleCW:
 				// Speed moves forward along the facing, and Radius as turn rate gives a steady
 				// circle.
-				Sprite.Velocity = new Vector2(0f, 0f - Speed);
+				Sprite.Velocity = new Vector2(0f, -Speed);
 				Sprite.RotationalVelocity = Radius;
 				break;
 			case Objective.Patterns.CircleCCW:
-				Sprite.Velocity = new Vector2(0f, 0f - Speed);
-				Sprite.RotationalVelocity = 0f - Radius;
+				Sprite.Velocity = new Vector2(0f, -Speed);
+				Sprite.RotationalVelocity = -Radius;
 				break;
 			case Objective.Patterns.OvalCW:
-				Sprite.Velocity = new Vector2(0f, 0f - Speed);
+				Sprite.Velocity = new Vector2(0f, -Speed);
 				Sprite.RotationalVelocity = 0f;
 				// Turns 0.0524 rad (3 degrees) per frame during frames 60 to 119 and 240 to 299 of
 				// a 360-frame cycle, two half-turns making an oval.
@@ -436,7 +436,7 @@ namespace Heavy_Payload
 				}
 				break;
 			case Objective.Patterns.OvalCCW:
-				Sprite.Velocity = new Vector2(0f, 0f - Speed);
+				Sprite.Velocity = new Vector2(0f, -Speed);
 				Sprite.RotationalVelocity = 0f;
 				if (PatternTimer >= 60 && PatternTimer < 120)
 				{
@@ -455,12 +455,12 @@ namespace Heavy_Payload
 			case Objective.Patterns.Waiting:
 			{
 				Sprite.Velocity = new Vector2(0f, 0f);
-				Vector2 distance3 = Engine.Camera.Position - Sprite.Position;
-				float distance4 = distance3.Length();
-				float distanceMax2 = Engine.Resolution.Length();
+				Vector2 distance = Engine.Camera.Position - Sprite.Position;
+				float distanceLength = distance.Length();
+				float distanceMax = Engine.Resolution.Length();
 				// Starts chasing once within half the screen diagonal of the camera, and never
 				// goes back to Waiting.
-				if (distance4 <= 0.5f * distanceMax2)
+				if (distanceLength <= 0.5f * distanceMax)
 				{
 					Pattern = Objective.Patterns.Chasing;
 				}
@@ -468,11 +468,11 @@ namespace Heavy_Payload
 			}
 			case Objective.Patterns.Chasing:
 			{
-				Sprite.Velocity = new Vector2(0f, 0f - Speed);
+				Sprite.Velocity = new Vector2(0f, -Speed);
 				Vector2 distance = aTarget.Position - Sprite.Position;
 				// Normalize of a zero vector gives NaN if the enemy sits exactly on the target.
 				Vector2 direction = Vector2.Normalize(distance);
-				float rotation = (float)Math.Atan2(direction.X, 0f - direction.Y);
+				float rotation = (float)Math.Atan2(direction.X, -direction.Y);
 				float offset = rotation - Sprite.Rotation;
 				// Wraps the heading difference into -pi..pi so the enemy turns the short way.
 				if (offset < -Math.PI)
@@ -484,11 +484,11 @@ namespace Heavy_Payload
 					offset -= (float)(Math.PI * 2.0);
 				}
 				// Turns at most Radius per frame; within that it snaps to the exact heading.
-				if (offset < 0f - Radius || offset > Radius)
+				if (offset < -Radius || offset > Radius)
 				{
 					if (offset < 0f)
 					{
-						Sprite.RotationalVelocity = 0f - Radius;
+						Sprite.RotationalVelocity = -Radius;
 					}
 					else
 					{
@@ -521,12 +521,12 @@ namespace Heavy_Payload
 				float sin = (float)Math.Sin(rotation);
 				// Guns are spaced 15 units apart across the facing, centred; 4 guns give -22.5,
 				// -7.5, 7.5 and 22.5.
-				float offset = -7.5f * (float)(fGuns - 1);
+				float offset = -7.5f * (fGuns - 1);
 				for (int i = 0; i < fGuns; i++)
 				{
 					EnemyBullet enemyBullet = new EnemyBullet();
 					enemyBullet.Sprite.Position = new Vector2(Sprite.Position.X + cos * offset, Sprite.Position.Y + sin * offset);
-					enemyBullet.Sprite.Velocity = new Vector2(0f, 0f - 7.5f * Modifier);
+					enemyBullet.Sprite.Velocity = new Vector2(0f, -7.5f * Modifier);
 					enemyBullet.Sprite.Rotation = rotation;
 					enemyBullet.Sprite.Scale = new Vector2(2f, 2f);
 					// Bullet colour shows damage: 1 white, 2 yellow, 4 orange, anything else red.

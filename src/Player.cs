@@ -177,18 +177,18 @@ namespace Heavy_Payload
 		{
 			// Movement box covering the middle 90% of the screen around the camera; Plane.Update
 			// keeps the plane inside it.
-			Rectangle cameraCollision = new Rectangle((int)Engine.Camera.Position.X - (int)(0.45f * (float)Engine.Resolution.X), (int)Engine.Camera.Position.Y - (int)(0.45f * (float)Engine.Resolution.Y), (int)(0.9f * (float)Engine.Resolution.X), (int)(0.9f * (float)Engine.Resolution.Y));
+			Rectangle cameraCollision = new Rectangle((int)Engine.Camera.Position.X - (int)(0.45f * Engine.Resolution.X), (int)Engine.Camera.Position.Y - (int)(0.45f * Engine.Resolution.Y), (int)(0.9f * Engine.Resolution.X), (int)(0.9f * Engine.Resolution.Y));
 			Vector2 crosshairsVelocity = default(Vector2);
 			Vector2 newPosition = default(Vector2);
 			Vector2 planeVelocity = default(Vector2);
 			Vector2 bombOffset = new Vector2(0f, -100f);
-			Vector2 particleOffset = new Vector2(-25f, -15f);
-			Vector2 particleOffset2 = new Vector2(-10f, -17f);
-			Vector2 particleOffset3 = new Vector2(10f, -17f);
-			Vector2 particleOffset4 = new Vector2(25f, -15f);
+			Vector2 particleOffsetOuterLeft = new Vector2(-25f, -15f);
+			Vector2 particleOffsetInnerLeft = new Vector2(-10f, -17f);
+			Vector2 particleOffsetInnerRight = new Vector2(10f, -17f);
+			Vector2 particleOffsetOuterRight = new Vector2(25f, -15f);
 			// Half the screen diagonal, so bullets are culled only once they leave the circle
 			// enclosing the whole view.
-			float cameraCircleMaxRadiusHalf = 0.5f * (float)Engine.Resolution.Length();
+			float cameraCircleMaxRadiusHalf = 0.5f * Engine.Resolution.Length();
 			if (AutoPilot)
 			{
 				Plane.Velocity = new Vector2(0f, -4f);
@@ -196,8 +196,8 @@ namespace Heavy_Payload
 			}
 			else
 			{
-				planeVelocity.X += (float)Engine.InputManager[InputManager.Inputs.Pad_LeftThumbstick_X].Value;
-				planeVelocity.Y -= (float)Engine.InputManager[InputManager.Inputs.Pad_LeftThumbstick_Y].Value;
+				planeVelocity.X += Engine.InputManager[InputManager.Inputs.Pad_LeftThumbstick_X].Value;
+				planeVelocity.Y -= Engine.InputManager[InputManager.Inputs.Pad_LeftThumbstick_Y].Value;
 				if (Engine.InputManager[InputManager.Inputs.Key_Left].Down || Engine.InputManager[InputManager.Inputs.Key_A].Down)
 				{
 					planeVelocity.X -= 1f;
@@ -229,7 +229,6 @@ namespace Heavy_Payload
 				// right stick is deflected.
 				if ((Engine.Settings.TargetMode == Settings.TargetModes.Advanced && (Engine.InputManager[InputManager.Inputs.Mouse_Left].Down || Engine.InputManager[InputManager.Inputs.Pad_RightTrigger].Down)) || (Engine.Settings.TargetMode == Settings.TargetModes.Arcade && (Engine.InputManager[InputManager.Inputs.Pad_RightThumbstick_X].Down || Engine.InputManager[InputManager.Inputs.Pad_RightThumbstick_Y].Down)))
 				{
-					int i;
 					if (fCoolDown == 0)
 					{
 						crosshairsVelocity = Crosshairs.Position - Plane.Position;
@@ -238,18 +237,16 @@ namespace Heavy_Payload
 						crosshairsVelocity.Normalize();
 						// Angle measured from straight up, clockwise, matching the sprite rotation
 						// where velocity (0, -7.5) means forward.
-						float rotation = (float)Math.Atan2(crosshairsVelocity.X, 0f - crosshairsVelocity.Y);
-						float cos = (float)Math.Cos(0f - rotation);
-						float sin = (float)Math.Sin(0f - rotation);
+						float rotation = (float)Math.Atan2(crosshairsVelocity.X, -crosshairsVelocity.Y);
 						// Guns fan out 15 degrees apart, centred on the aim; for 3 guns the
 						// offsets are -15, 0 and +15 degrees.
-						float offset = -0.1308997f * (float)(fGuns - 1);
-						for (i = 0; i < fGuns; i++)
+						float offset = -0.1308997f * (fGuns - 1);
+						for (int i = 0; i < fGuns; i++)
 						{
 							PlayerBullet playerBullet = new PlayerBullet();
 							playerBullet.Sprite.Position = Plane.Position;
 							playerBullet.Sprite.Velocity = new Vector2(0f, -7.5f);
-							playerBullet.Sprite.Rotation = rotation + (offset + 0.2617994f * (float)i);
+							playerBullet.Sprite.Rotation = rotation + (offset + 0.2617994f * i);
 							fBullets.Add(playerBullet);
 						}
 						if (fMachineGunSEI != null)
@@ -300,8 +297,7 @@ namespace Heavy_Payload
 				Crosshairs.Position = newPosition + Engine.Camera.Position;
 				Crosshairs.Rotation = Engine.Camera.Rotation;
 				Crosshairs.Update(aGameTime);
-				newPosition = bombOffset;
-				BombSights.Position = Plane.Position + newPosition;
+				BombSights.Position = Plane.Position + bombOffset;
 				BombSights.Rotation = Plane.Rotation;
 				BombSights.Update(aGameTime);
 			}
@@ -314,22 +310,22 @@ namespace Heavy_Payload
 			}
 			// Smoke sources are added as health drops: at 80%, 60%, 40% and 20% of max; with max
 			// 48 these are 38.4, 28.8, 19.2 and 9.6.
-			if (fTimer == 0 && (float)fHealth <= 0.8f * (float)fHealthMax)
+			if (fTimer == 0 && fHealth <= 0.8f * fHealthMax)
 			{
 				// At zero health or below the trails switch from smoke to fire.
-				fEmitter.EmitParticle((fHealth <= 0) ? Emitter.ParticleType.B17_FIRE : Emitter.ParticleType.B17_SMOKE, Plane.Position + particleOffset2, new Vector2(0f, 6f), Plane.Rotation);
+				fEmitter.EmitParticle((fHealth <= 0) ? Emitter.ParticleType.B17_FIRE : Emitter.ParticleType.B17_SMOKE, Plane.Position + particleOffsetInnerLeft, new Vector2(0f, 6f), Plane.Rotation);
 			}
-			if (fTimer == 1 && (float)fHealth <= 0.6f * (float)fHealthMax)
+			if (fTimer == 1 && fHealth <= 0.6f * fHealthMax)
 			{
-				fEmitter.EmitParticle((fHealth <= 0) ? Emitter.ParticleType.B17_FIRE : Emitter.ParticleType.B17_SMOKE, Plane.Position + particleOffset3, new Vector2(0f, 6f), Plane.Rotation);
+				fEmitter.EmitParticle((fHealth <= 0) ? Emitter.ParticleType.B17_FIRE : Emitter.ParticleType.B17_SMOKE, Plane.Position + particleOffsetInnerRight, new Vector2(0f, 6f), Plane.Rotation);
 			}
-			if (fTimer == 0 && (float)fHealth <= 0.4f * (float)fHealthMax)
+			if (fTimer == 0 && fHealth <= 0.4f * fHealthMax)
 			{
-				fEmitter.EmitParticle((fHealth <= 0) ? Emitter.ParticleType.B17_FIRE : Emitter.ParticleType.B17_SMOKE, Plane.Position + particleOffset, new Vector2(0f, 6f), Plane.Rotation);
+				fEmitter.EmitParticle((fHealth <= 0) ? Emitter.ParticleType.B17_FIRE : Emitter.ParticleType.B17_SMOKE, Plane.Position + particleOffsetOuterLeft, new Vector2(0f, 6f), Plane.Rotation);
 			}
-			if (fTimer == 1 && (float)fHealth <= 0.2f * (float)fHealthMax)
+			if (fTimer == 1 && fHealth <= 0.2f * fHealthMax)
 			{
-				fEmitter.EmitParticle((fHealth <= 0) ? Emitter.ParticleType.B17_FIRE : Emitter.ParticleType.B17_SMOKE, Plane.Position + particleOffset4, new Vector2(0f, 6f), Plane.Rotation);
+				fEmitter.EmitParticle((fHealth <= 0) ? Emitter.ParticleType.B17_FIRE : Emitter.ParticleType.B17_SMOKE, Plane.Position + particleOffsetOuterRight, new Vector2(0f, 6f), Plane.Rotation);
 			}
 			// Loops run backwards so RemoveAt does not skip the next element.
 			for (int i = fBullets.Count - 1; i >= 0; i--)
@@ -392,7 +388,7 @@ namespace Heavy_Payload
 			Health -= aBullet.Damage;
 			fEmitter.EmitParticle(Emitter.ParticleType.B17_FIRE, Plane.Position, new Vector2(0f, 0f), Plane.Rotation);
 			// Rumble grows with damage; 1 damage gives strength 0.125.
-			Engine.InputManager.Vibrate(30, 0.125f * (float)aBullet.Damage);
+			Engine.InputManager.Vibrate(30, 0.125f * aBullet.Damage);
 			return hit;
 		}
 	}
