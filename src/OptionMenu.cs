@@ -32,40 +32,40 @@ namespace Heavy_Payload
 
             // Preselects the current setting by matching label text. If nothing matches, Selection
             // keeps its default.
-            string S0 = (int)(Engine.Settings.TargetMode) == 0 ? "SIMPLE" : "CROSSHAIRS";
-            int I0 = (int)Selections.Targeting;
-            for (int I1 = 0; I1 < fOptions[I0].Options.Count; I1++)
+            string lText = Engine.Settings.TargetMode == Settings.TargetModes.Arcade ? "SIMPLE" : "CROSSHAIRS";
+            int lOptions = (int)Selections.Targeting;
+            for (int iOption = 0; iOption < fOptions[lOptions].Options.Count; iOption++)
             {
-                if (fOptions[I0].Options[I1].Text == S0)
+                if (fOptions[lOptions].Options[iOption].Text == lText)
                 {
-                    fOptions[I0].Selection = I1;
+                    fOptions[lOptions].Selection = iOption;
                 }
             }
 
             AddLabel("VOLUME", new Vector2(0, 10));
             Item = -1;
             // Adds 21 labels: 0, 5, ..., 100.
-            for (int I1 = 0; I1 <= 100; I1 += 5)
+            for (int iVolume = 0; iVolume <= 100; iVolume += 5)
             {
                 if (Item == -1)
                 {
-                    Item = AddItem(I1.ToString(), new Vector2(0, 0));
+                    Item = AddItem(iVolume.ToString(), new Vector2(0, 0));
                 }
                 else
                 {
-                    AddItem(Item, I1.ToString());
+                    AddItem(Item, iVolume.ToString());
                 }
             }
 
             // Volume is scaled by 20, truncated and multiplied by 5. For example, 0.37 becomes 7
             // and then "35". Values outside 0..1 match no label.
-            S0 = ((int)(20.0f * Engine.Settings.Volume) * 5).ToString();
-            I0 = (int)Selections.Volume;
-            for (int I1 = 0; I1 < fOptions[I0].Options.Count; I1++)
+            lText = ((int)(20.0f * Engine.Settings.Volume) * 5).ToString();
+            lOptions = (int)Selections.Volume;
+            for (int iOption = 0; iOption < fOptions[lOptions].Options.Count; iOption++)
             {
-                if (fOptions[I0].Options[I1].Text == S0)
+                if (fOptions[lOptions].Options[iOption].Text == lText)
                 {
-                    fOptions[I0].Selection = I1;
+                    fOptions[lOptions].Selection = iOption;
                 }
             }
 

@@ -107,9 +107,9 @@ namespace Heavy_Payload
             fLevel = Level.Load("Arcade", fMission);
             fPlayer = new Player();
             //environment
-            for (int mod8 = 0; mod8 < 16; mod8++)
+            for (int iRow = 0; iRow < 16; iRow++)
             {
-                fTiles.Add(new Tile(fMission, mod8));
+                fTiles.Add(new Tile(fMission, iRow));
             }
             // bounding box for the mission column: missions repeat every nine columns 1920 wide,
             // and 8100 is half the 16200 height
@@ -122,7 +122,7 @@ namespace Heavy_Payload
         public virtual void Start()
         {
             //resolution
-            float lX = (this != null) ? Engine.Resolution.X : 1920;
+            float lX = Engine.Resolution.X;
             float lY = Engine.Resolution.Y;
             //mouse cursor
             Engine.InputManager.MouseSprite.Position = new Vector2(0.5f * Engine.Resolution.X, 0.5f 
