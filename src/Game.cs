@@ -207,14 +207,14 @@ namespace Heavy_Payload
                     else
                     {
                         // The chosen device has since been removed, so the reconnect screen runs.
-                        // A return of 0 drops the device, and the selector is shown again on the
+                        // A return of Skip drops the device, and the selector is shown again on the
                         // next frame. Any other value keeps waiting with the request still
                         // pending.
                         if (Engine.StorageDevice != null && !Engine.StorageDevice.IsConnected)
                         {
                             int lReturn = fReconnectStorage.Update(aGameTime);
 
-                            if (lReturn == 0)
+                            if (lReturn == (int)ReconnectStorage.Selections.Skip)
                             {
                                 Engine.StorageDeviceSelected = false;
                                 Engine.StorageDevice = null;
@@ -286,7 +286,7 @@ namespace Heavy_Payload
 
                                 // Leaving Start requests the settings load. For a signed-in gamer,
                                 // this is where the storage device selector appears.
-                                if (lSelection == 0)
+                                if (lSelection == (int)Start.Selections.Start)
                                 {
                                     fState = States.MainMenu;
                                     fMainMenu = new MainMenu();
@@ -332,15 +332,14 @@ namespace Heavy_Payload
                             {
                                 int lSelection = fSelectMission.Update(aGameTime);
 
-                                // 2 goes back to the main menu and 1 confirms. Any other value
-                                // keeps waiting.
+                                // Any other value keeps waiting.
                                 switch (lSelection)
                                 {
-                                    case 2:
+                                    case (int)SelectDifficulty.Selections.Back:
                                         fState = States.MainMenu;
                                         fMainMenu = new MainMenu();
                                         break;
-                                    case 1:
+                                    case (int)SelectDifficulty.Selections.Next:
                                         // The label must hold "Mission", one separator character,
                                         // the number and then a newline, so "Mission 3\n..."
                                         // yields "3". Without that shape, IndexOf returns -1 and
@@ -374,11 +373,11 @@ namespace Heavy_Payload
 
                                 switch (lSelection)
                                 {
-                                    case 2:
+                                    case (int)SelectDifficulty.Selections.Back:
                                         fState = States.Mission;
                                         fSelectMission = new SelectMission(fMode);
                                         break;
-                                    case 1:
+                                    case (int)SelectDifficulty.Selections.Next:
                                         string lValueString = fSelectDifficulty.GetSelectedValue(0);
                                         // The year is read from the first "19" up to the next
                                         // newline, so "1943\n" gives 1943 and difficulty 1. The
@@ -578,10 +577,9 @@ namespace Heavy_Payload
                             }
                             break;
                         case States.Options:
-                            // 2 applies the options and 3 discards them.
                             switch (fOptionMenu.Update(aGameTime))
                             {
-                                case 2:
+                                case (int)OptionMenu.Selections.Accept:
                                     {
                                         string lValueString = fOptionMenu.GetSelectedValue(0);
                                         // Any value other than exactly "SIMPLE" selects Advanced.
@@ -601,7 +599,7 @@ namespace Heavy_Payload
                                         fSave = true;
                                     }
                                     break;
-                                case 3:
+                                case (int)OptionMenu.Selections.Cancel:
                                     fState = States.MainMenu;
                                     fMainMenu = new MainMenu();
                                     break;
@@ -611,7 +609,7 @@ namespace Heavy_Payload
                             {
                                 int lSelection = fHelp.Update(aGameTime);
 
-                                if (lSelection == 0)
+                                if (lSelection == (int)Help.Selections.Back)
                                 {
                                     fState = States.MainMenu;
                                     fMainMenu = new MainMenu();

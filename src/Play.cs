@@ -413,12 +413,12 @@ namespace Heavy_Payload
                     int lOption2 = fGameLose.Update(aGameTime);
                     switch (lOption2)
                     {
-                        case 0:
+                        case (int)GameLose.Selections.Replay:
                             //replay mission
                             fSelection = Selection.REPLAY;
                             Engine.InputManager.MouseSprite.Visible = false;
                             break;
-                        case 1:
+                        case (int)GameLose.Selections.Quit:
                             //return to main menu
                             fSelection = Selection.QUIT;
                             break;
@@ -430,11 +430,11 @@ namespace Heavy_Payload
                     int lOption3 = fGameWin.Update(aGameTime);
                     switch (lOption3)
                     {
-                        case 0:
+                        case (int)GameWin.Selections.Continue:
                             fSelection = Selection.CONTINUE;
                             Engine.InputManager.MouseSprite.Visible = false;
                             break;
-                        case 1:
+                        case (int)GameWin.Selections.Quit:
                             fSelection = Selection.QUIT2;
                             break;
                         default:
