@@ -9,7 +9,7 @@ using Xunit;
 namespace Heavy_Payload.Tests
 {
     /// <summary>
-    /// The jobs that start at the game's start, run through Game.Run on a key script.
+    /// The game from its start, run through Game.Run on a key script.
     /// </summary>
     public class GameTests
     {

@@ -8,7 +8,7 @@ using Inputs = Heavy_Payload.InputManager.Inputs;
 namespace Heavy_Payload.Tests
 {
     /// <summary>
-    /// The jobs inside a mission, run through Play, and the rules of Play, Player and Enemy.
+    /// Missions, run through Play, and the rules of Play, Player and Enemy.
     /// </summary>
     public class PlayTests
     {

@@ -9,7 +9,7 @@ using Inputs = Heavy_Payload.InputManager.Inputs;
 namespace Heavy_Payload.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: input, options and menus, settings, levels, particles and
+    /// The rules the game rests on: input, options and menus, settings, levels, particles and
     /// sprites.
     /// </summary>
     public class RuleTests
